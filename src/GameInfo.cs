@@ -1,0 +1,13 @@
+using UnityEngine;
+public class GameInfo : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
