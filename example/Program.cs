@@ -56,10 +56,10 @@ public static class Program
             ["reset"] = mainCanvas.btn_Reset,
             ["ok"] = mainCanvas.gameWin.GetComponent<Button>()
         };
-        var items = mainCanvas.game.bwItems;
-        var cell = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if(!buttons.TryGetValue(line.Trim(), out var button))
         {
+            var items = mainCanvas.game.bwItems;
+            var cell = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if(cell.Length != 2 || !int.TryParse(cell[0], out var m) || !int.TryParse(cell[1], out var n)
                 || m < 0 || n < 0 || m >= items.GetLength(0) || n >= items.GetLength(1))
             {

@@ -51,14 +51,7 @@ public class GameObject : Object
     }
     public T GetComponent<T>() where T : Component
     {
-        foreach(var component in components)
-        {
-            if(component is T found)
-            {
-                return found;
-            }
-        }
-        return null;
+        return components.OfType<T>().FirstOrDefault();
     }
     // host: adds a component, without waking it
     public T AddComponent<T>() where T : Component
