@@ -30,7 +30,7 @@ public class BWItem : MonoBehaviour
         parent.SetClick(x,y,true);
         m_audio.Play();
     }
-    public void SetGassClick()
+    public void SetScrambleClick()
     {
         parent.SetClick(x,y,false);
     }

@@ -54,9 +54,9 @@ public class BlackAndWhite : MonoBehaviour
                 bwItems[m,n].SetItem(this,m,n);
             }
         }
-        ResetGass(tmpx,tmpy);
+        ResetScramble(tmpx,tmpy);
     }
-    public void ResetGass(int tx,int ty)
+    public void ResetScramble(int tx,int ty)
     {
         answerList = new List<int>();
 
@@ -76,7 +76,7 @@ public class BlackAndWhite : MonoBehaviour
             int outx = item / y;
             int outy = item - (outx * y);
             Debug.Log(outx.ToString() + ":" + outy.ToString() + "=" + item.ToString());
-            bwItems[outx,outy].SetGassClick();
+            bwItems[outx,outy].SetScrambleClick();
         }
         if(CheckWin())
         {
@@ -103,7 +103,7 @@ public class BlackAndWhite : MonoBehaviour
             int outx = item / y;
             int outy = item - (outx * y);
             Debug.Log(outx.ToString() + ":" + outy.ToString() + "=" + item.ToString());
-            bwItems[outx,outy].SetGassClick();
+            bwItems[outx,outy].SetScrambleClick();
         }
     }
     void DestoryChild()
