@@ -159,7 +159,7 @@ public class BlackAndWhite : MonoBehaviour
             bwItems[tmpx,tmpy].SetColor(0,isAnim);
         }
         
-        if(CheckWin() & isAnim)
+        if(CheckWin() && isAnim)
         {
             StartCoroutine(MainCanvas.Instance.GameWin());
         }
